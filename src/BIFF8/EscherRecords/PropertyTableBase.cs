@@ -1,9 +1,7 @@
 using System;
-using Infragistics.Documents.Excel.Serialization.BIFF8.InternalExcelExceptions;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
-using Infragistics.Documents.Excel.Serialization.BIFF8.HtmlRecords;
 using Header = Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords.EscherRecordType;
 namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 {
@@ -293,13 +291,13 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 						this.properties[i].PropertyType == PropertyType.GroupShapeName ||
 						this.properties[i].PropertyType == PropertyType.GroupShapeDescription)
 					{
-						sb.AppendFormat("\tValue: {0}\n", Encoding.Unicode.GetString((byte[])this.properties[i].Value, 0, ((byte[])this.properties[i].Value).Length - 2));
+						sb.AppendFormat("\tValue: {0}\n", Encoding.Unicode.GetString(((BinaryData)this.properties[i].Value).Buffer, 0, ((BinaryData)this.properties[i].Value).Buffer.Length - 2));
 						continue;
 					}
 					
-					if (this.properties[i].Value is byte[])
+					if (this.properties[i].Value is BinaryData)
 					{
-						sb.AppendFormat("\tValue: {0}\n", BitConverter.ToString((byte[])this.properties[i].Value));
+						sb.AppendFormat("\tValue: {0}\n", BitConverter.ToString(((BinaryData)this.properties[i].Value).Buffer));
 					}
 					else
 					{

@@ -1,0 +1,7 @@
+namespace Infragistics.Documents.Excel
+{
+	internal interface IWorksheetImage
+	{
+		BinaryData Image { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Infragistics.Documents.Excel
+{
+	internal class WorksheetImage : WorksheetShape, IWorksheetImage
+	{
+		public BinaryData Image { get; set; }
+	}
+}

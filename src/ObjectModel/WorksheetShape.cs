@@ -1,0 +1,6 @@
+namespace Infragistics.Documents.Excel
+{
+	internal abstract class WorksheetShape
+	{
+	}
+}
