@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
-using Header = Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords.EscherRecordType;
 namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 {
 	#region PropertyTableBase
@@ -157,7 +156,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 			{
 				ushort property = loadManager.CurrentRecordStream.ReadUInt16();
 				uint propertyValue = loadManager.CurrentRecordStream.ReadUInt32();
-				PropertyType propertyType = (PropertyType)(ushort)(property & (ushort)ShapeContainer.BitMask.propID);
+				PropertyType propertyType = (PropertyType)(property & (ushort)ShapeContainer.BitMask.propID);
 				bool isComplex = (property & (ushort)ShapeContainer.BitMask.fComplex) == (ushort)ShapeContainer.BitMask.fComplex;
 				bool isBlipId = ((property & (ushort)ShapeContainer.BitMask.fBid) == (ushort)ShapeContainer.BitMask.fBid) && !isComplex;
 
