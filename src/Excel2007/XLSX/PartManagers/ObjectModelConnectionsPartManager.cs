@@ -35,11 +35,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 		public override WorkItem Save(Object context)
 		{
-			var ctrlPrps = this.ExcelDocumentManager.Workbook.ExternalConnectionsCache;
-			if (ctrlPrps == null)
+			var cacheData = this.ExcelDocumentManager.Workbook.ExternalConnectionsCache;
+			if (cacheData == null)
 				return null;
 
-			return ctrlPrps.Save(this.ExcelDocumentManager, base.PartStream);
+			return cacheData.Save(this.ExcelDocumentManager, base.PartStream);
 		}
 		#endregion // ExcelDocumentManager
 	}

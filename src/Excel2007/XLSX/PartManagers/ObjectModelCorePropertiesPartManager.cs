@@ -117,10 +117,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			if (docProps == null)
 				return;
 
-			String category;
+			String contentStatus;
 
-			CoreProperties.ReadContentStatusElement(partManager, out category);
-			docProps.Status = category;
+			CoreProperties.ReadContentStatusElement(partManager, out contentStatus);
+			docProps.Status = contentStatus;
 		}
 		#endregion //LoadContentStatusElement	
 
